@@ -325,6 +325,7 @@ public class IngameScript : MonoBehaviour {
         // Start pose of the tractor; distance is read from the negated x, so x has to go back to 0
         // here.
         gameObject.transform.position = new Vector3(0.0f, 1.302356f, 65.29059f);
+        meters = 0f;
         tractorRotation.gameObject.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 
         bigWheelLeft.speed = 0f;
