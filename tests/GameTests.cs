@@ -17,7 +17,7 @@ public class GameTests : IDisposable
 
     public GameTests()
     {
-        game = Program.BuildScene(prefs);
+        Restart();
     }
 
     public void Dispose()
