@@ -531,7 +531,7 @@ public class IngameScript : MonoBehaviour {
         }
         else
         {
-            Highscore4.text = "1. 0 m";
+            Highscore4.text = "4. 0 m";
         }
 
         if (saveData.Scores[4] != null)
@@ -546,7 +546,7 @@ public class IngameScript : MonoBehaviour {
         }
         else
         {
-            Highscore5.text = "1. 0 m";
+            Highscore5.text = "5. 0 m";
         }
     }
 
@@ -622,6 +622,7 @@ public class IngameScript : MonoBehaviour {
         if (notMoved <= 0)
         {  
             ExitGame();
+            return;
         }
         
 

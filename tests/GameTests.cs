@@ -135,6 +135,7 @@ public class GameTests : IDisposable
         Assert.Contains("Highscore1 \"1. 0 m\"", screen);
         Assert.DoesNotContain("TimeLeft", screen);
         Assert.False(PlayerPrefs.HasKey("1HS"));
+        Assert.Contains("TimeLeft \"120.00 s\"", Play(Start, "wait 0.5"));
     }
 
     [Fact]
