@@ -3,7 +3,7 @@ public static class GuiScaling {
 		
 	
 		public static float scalingFactor;
-		public static float defaultScreenSizeY = (float)1080;
+		public static float defaultScreenSizeY = 1080f;
 
 		/**
 		 * Scales all GUIText fonts and textures based on the user device to provide a shared GUI-space.
@@ -25,9 +25,7 @@ public static class GuiScaling {
 				fontSize *= scalingFactor;
 				
 				// Truncates, so size 25 becomes 16 at 720 pixels.
-				int newFontSize= (int) fontSize; 
-				
-				go.GetComponent<GUIText> ().fontSize = newFontSize;
+				go.GetComponent<GUIText> ().fontSize = (int) fontSize;
 				
 
 			}

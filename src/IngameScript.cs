@@ -658,8 +658,7 @@ public class IngameScript : MonoBehaviour {
         meters = Mathf.Round(gameObject.transform.position.x * 100) / 100 * -1;
         MetersTravelled.text = meters.ToString();
         time -= Time.deltaTime;
-        float r = Mathf.Round(time * 100) / 100;
-        TimeLeft.text = r.ToString();
+        TimeLeft.text = (Mathf.Round(time * 100) / 100).ToString();
 
         
 
