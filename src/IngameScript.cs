@@ -294,10 +294,9 @@ public class IngameScript : MonoBehaviour {
             // LoadScore.
             for (int i = 0; i < 5; i++)
             {
-                string tempS;
-                tempS = (i + 1).ToString();
-                PlayerPrefs.SetFloat(tempS + "HS", 0f);
-                PlayerPrefs.SetInt(tempS + "FP", 0);
+                string slot = (i + 1).ToString();
+                PlayerPrefs.SetFloat(slot + "HS", 0f);
+                PlayerPrefs.SetInt(slot + "FP", 0);
                 resetScore = false;
                 Debug.Log("Scores resetted");
             }

@@ -112,20 +112,19 @@ public class SaveData : MonoBehaviour {
     {
         for (int i = 0; i < 5; i++)
         {
-            string tempS;
-            tempS = (i + 1).ToString();
+            string slot = (i + 1).ToString();
             // A zero score is not written, so the stored value from before stays in place for that
             // slot.
             if (Scores[i].score != 0)
             {
-                PlayerPrefs.SetFloat(tempS + "HS", Scores[i].score);
+                PlayerPrefs.SetFloat(slot + "HS", Scores[i].score);
                 if (Scores[i].fullPull)
                 {
-                    PlayerPrefs.SetInt(tempS + "FP", 1);
+                    PlayerPrefs.SetInt(slot + "FP", 1);
                 }
                 else
                 {
-                    PlayerPrefs.SetInt(tempS + "FP", 0);
+                    PlayerPrefs.SetInt(slot + "FP", 0);
                 }
             }
         }
