@@ -84,8 +84,8 @@ public class SoundCheckbox : MonoBehaviour
 		// Mouse controls
 		else if (Input.GetMouseButton(0))
 		{
-		 	 // If mouse button held still on a button
-				return guiTexture.HitTest(Input.mousePosition) ? false : false;
+		 	 // A held mouse button does not count, on the button or off it
+				return false;
 		}
 		else if (Input.GetMouseButtonUp(0))
 		{
