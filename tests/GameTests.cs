@@ -1,5 +1,5 @@
-// One short test a job, through the example's scene and typed lines as a player gives them, then the
-// rules that the jobs rest on.
+// The game played through the example's scene and typed lines as a player gives them, then the rules
+// that play rests on.
 using System;
 using System.IO;
 using System.Linq;
